@@ -193,7 +193,7 @@ public class AdsManager : MonoBehaviour {
     public void UnlockAll_Upgrades()
     {
         // Fifty '1' characters cover every index that CheckAch_Unlock reads.
-        RS_SetPrefsHash.myScript.SetHashPrefs_String(MyGamePrefs.UnlockedGuns, "11111111111111111111111111111111111111111111111111");
+        PlayerPrefs.SetString(MyGamePrefs.UnlockedGuns, "11111111111111111111111111111111111111111111111111");
         if (MenuManager.myScript != null)
         {
             MenuManager.myScript.Check_InAppButtons();
@@ -216,11 +216,11 @@ public class AdsManager : MonoBehaviour {
     {
         if (!PlayerPrefs.HasKey(MyGamePrefs.Is_Rated))
 		{
-            for (int Count = 0; Count < GameConfigs2015.RateLevels_ex.Count; Count++)
+            for (int Count = 0; Count < gameConfigs.mee.ratingPopupInThisLevels.Count; Count++)
 			{
                 // A level listed more than once schedules more than one call; CallRateAfterDelay
                 // checks the preference again before showing.
-                if (GameConfigs2015.RateLevels_ex[Count] == CurrentLevel)
+                if (gameConfigs.mee.ratingPopupInThisLevels[Count] == CurrentLevel)
 				{
                     Invoke("CallRateAfterDelay", Delay);
 				}
@@ -234,9 +234,9 @@ public class AdsManager : MonoBehaviour {
     {	
         if (!PlayerPrefs.HasKey(MyGamePrefs.Is_Shared))
 		{
-            for (int Count = 0; Count < GameConfigs2015.ShareLevels_ex.Count; Count++)
+            for (int Count = 0; Count < gameConfigs.mee.invitePopupInThisLevels.Count; Count++)
 			{
-                if (GameConfigs2015.ShareLevels_ex[Count] == CurrentLevel)
+                if (gameConfigs.mee.invitePopupInThisLevels[Count] == CurrentLevel)
 				{
                     Invoke("CallShareAfterDelay", Delay);
 				}

@@ -1,0 +1,117 @@
+// Stand-in for the studio's web server: counts installcount.php and click.php calls and prints
+// them, and serves files from a folder for any other path. Start it with
+// dotnet run --project stubs/StudioServer -- --port 8080 --dir FOLDER
+// and point the game at it with http_proxy=http://127.0.0.1:PORT (absolute-URI requests).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+
+public static class Program
+{
+    static readonly Dictionary<string, int> counts = new Dictionary<string, int>();
+
+    public static int Main(string[] args)
+    {
+        int port = 8080;
+        string dir = ".";
+        for (int i = 0; i + 1 < args.Length; i += 2)
+        {
+            if (args[i] == "--port")
+            {
+                port = int.Parse(args[i + 1]);
+            }
+            else if (args[i] == "--dir")
+            {
+                dir = args[i + 1];
+            }
+            else
+            {
+                Console.Error.WriteLine("usage: StudioServer --port PORT --dir FOLDER");
+                return 2;
+            }
+        }
+        dir = Path.GetFullPath(dir);
+
+        HttpListener listener = new HttpListener();
+        // The managed HttpListener matches absolute-URI (proxy) requests by their host, so only a
+        // wildcard prefix takes them; it binds every interface, and callers off this machine are
+        // refused below.
+        listener.Prefixes.Add("http://*:" + port + "/");
+        listener.Start();
+        Console.WriteLine("studio server on http://127.0.0.1:" + port + "/ serving " + dir);
+
+        while (true)
+        {
+            HttpListenerContext context = listener.GetContext();
+            try
+            {
+                Handle(context, dir);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("error: " + e.Message);
+            }
+            finally
+            {
+                context.Response.Close();
+            }
+        }
+    }
+
+    static void Handle(HttpListenerContext context, string dir)
+    {
+        if (!IPAddress.IsLoopback(context.Request.RemoteEndPoint.Address))
+        {
+            Send(context.Response, 403, "text/plain", Encoding.UTF8.GetBytes("local callers only"));
+            return;
+        }
+        string path = context.Request.Url.AbsolutePath;
+        string query = context.Request.Url.Query;
+        string name = path.Substring(path.LastIndexOf('/') + 1);
+        if (name == "installcount.php" || name == "click.php")
+        {
+            int count;
+            counts.TryGetValue(name, out count);
+            count++;
+            counts[name] = count;
+            Console.WriteLine(name + " #" + count + " " + query);
+            Send(context.Response, 200, "text/plain", Encoding.UTF8.GetBytes("ok " + count));
+            return;
+        }
+
+        string file = Path.GetFullPath(Path.Combine(dir, Uri.UnescapeDataString(path).TrimStart('/')));
+        bool inside = file.StartsWith(dir.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.Ordinal);
+        if (!inside || !File.Exists(file))
+        {
+            Console.WriteLine("404 " + path);
+            Send(context.Response, 404, "text/plain", Encoding.UTF8.GetBytes("not found"));
+            return;
+        }
+        Console.WriteLine("200 " + path);
+        Send(context.Response, 200, ContentType(file), File.ReadAllBytes(file));
+    }
+
+    static void Send(HttpListenerResponse response, int status, string type, byte[] body)
+    {
+        response.StatusCode = status;
+        response.ContentType = type;
+        response.ContentLength64 = body.Length;
+        response.OutputStream.Write(body, 0, body.Length);
+    }
+
+    static string ContentType(string file)
+    {
+        switch (Path.GetExtension(file).ToLowerInvariant())
+        {
+            case ".xml": return "text/xml";
+            case ".txt": return "text/plain";
+            case ".html": return "text/html";
+            case ".png": return "image/png";
+            case ".jpg": return "image/jpeg";
+            case ".jpeg": return "image/jpeg";
+            default: return "application/octet-stream";
+        }
+    }
+}
