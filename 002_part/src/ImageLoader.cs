@@ -24,6 +24,7 @@ public class ImageLoader : MonoBehaviour
     void Awake()
     {
         mee = this;
+        gameConfigs.gamePackageID = gamePackageName;
     }
 
     public void loadImageForMenuAd(string pages, string url)
