@@ -51,26 +51,6 @@ namespace UnityEngine
 
         public static IReadOnlyDictionary<string, object> Prefs => PlayerPrefs.store;
 
-        public static void Reset()
-        {
-            objects = new List<GameObject>();
-            scenes = new List<(string, Action)>();
-            invocations = new List<Invocation>();
-            routines = new List<Routine>();
-            doomed = new List<(Object, double)>();
-            pressed = new List<string>();
-            Output = new List<string>();
-            PlayerPrefs.store.Clear();
-            now = 0;
-            frame = 0;
-            Time.deltaTime = 0;
-            Time.timeScale = 1;
-            sceneIndex = -1;
-            sceneName = string.Empty;
-            pendingScene = null;
-            loading = null;
-        }
-
         internal static void Print(string line)
         {
             Output.Add(line);
@@ -419,8 +399,8 @@ namespace UnityEngine
             {
                 component.gameObject.components.Remove(component);
             }
-            invocations.RemoveAll(i => i.owner == target);
-            routines.RemoveAll(r => r.owner == target);
+            invocations.RemoveAll(i => ReferenceEquals(i.owner, target));
+            routines.RemoveAll(r => ReferenceEquals(r.owner, target));
         }
 
         internal static void Send(GameObject go, string method, object[] args, bool requireReceiver)
@@ -492,7 +472,7 @@ namespace UnityEngine
 
         internal static void StopCoroutines(MonoBehaviour owner)
         {
-            routines.RemoveAll(r => r.owner == owner);
+            routines.RemoveAll(r => ReferenceEquals(r.owner, owner));
         }
 
         static void Advance(Routine r)

@@ -20,7 +20,7 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public override bool Equals(object other) => other is Object o ? this == o : other is null && IsNull(this);
+        public override bool Equals(object other) => ReferenceEquals(this, other);
 
         public override int GetHashCode() => base.GetHashCode();
 

@@ -14,36 +14,17 @@ namespace com.example.passmsg
         public static string Referrer = "";
         public static HashSet<string> InstalledPackages = new HashSet<string>();
 
-        public static List<string> Shown = new List<string>();
-        public static string LastToast = "";
-        public static string AdMobId = "";
-        public static string GameName = "";
-        public static bool InterstitialLoaded;
+        static string AdMobId = "";
+        static bool InterstitialLoaded;
 
         internal static void Print(string line)
         {
-            line = "[phone] " + line.Replace("\r", "").Replace("\n", "\\n");
-            Shown.Add(line);
-            Console.WriteLine(line);
-        }
-
-        public static void Reset()
-        {
-            Email = "no";
-            VersionName = "1.0";
-            Referrer = "";
-            InstalledPackages = new HashSet<string>();
-            Shown.Clear();
-            LastToast = "";
-            AdMobId = "";
-            GameName = "";
-            InterstitialLoaded = false;
-            com.bribevia.moregames.webViewClass.ClosePrompt();
+            UnityEngine.Engine.Print("[phone] " + line.Replace("\n", "\\n"));
         }
 
         public static string getEmailNow()
         {
-            return string.IsNullOrEmpty(Email) ? "no" : Email;
+            return Email;
         }
 
         public static void sendGmail(string subject, string text, string to)
@@ -54,7 +35,6 @@ namespace com.example.passmsg
         public static void SetIDsToJar(string admobId, string gameName)
         {
             AdMobId = admobId;
-            GameName = gameName;
         }
 
         public static void LOADADMOB()
@@ -91,7 +71,6 @@ namespace com.example.passmsg
 
         public static void showUnityMsg(string msg)
         {
-            LastToast = msg;
             Print("toast: " + msg);
         }
 
@@ -117,7 +96,7 @@ namespace com.example.passmsg
 
         public static string isInstalled(string package)
         {
-            return InstalledPackages != null && InstalledPackages.Contains(package) ? "true" : "false";
+            return InstalledPackages.Contains(package) ? "true" : "false";
         }
 
         public static void SHOWPOPUP(string message, string yes, string cancel)
@@ -138,16 +117,7 @@ namespace com.bribevia.moregames
 
     public static class webViewClass
     {
-        public static bool PromoOpen;
-        public static string PromoObject = "";
-        public static string PromoMethod = "";
-
-        internal static void ClosePrompt()
-        {
-            PromoOpen = false;
-            PromoObject = "";
-            PromoMethod = "";
-        }
+        static string PromoObject, PromoMethod;
 
         public static void nativeshare(string url, string text)
         {
@@ -156,7 +126,6 @@ namespace com.bribevia.moregames
 
         public static void showPromo(string gameName, string objectName, string methodName, string description)
         {
-            PromoOpen = true;
             PromoObject = objectName;
             PromoMethod = methodName;
             MainActivity.Print("prompt: " + gameName + ": " + description + " [code: ____]");
@@ -164,27 +133,19 @@ namespace com.bribevia.moregames
 
         public static bool AnswerPromo(string code)
         {
-            if (!PromoOpen)
-            {
-                return false;
-            }
-            string objectName = PromoObject;
-            string methodName = PromoMethod;
-            ClosePrompt();
-            MainActivity.Print("prompt answered: " + code);
-            UnityEngine.GameObject target = UnityEngine.GameObject.Find(objectName);
+            UnityEngine.GameObject target = PromoObject == null ? null : UnityEngine.GameObject.Find(PromoObject);
             if (target == null)
             {
-                MainActivity.Print("prompt: no object named " + objectName);
                 return false;
             }
-            target.SendMessage(methodName, code);
+            PromoObject = null;
+            MainActivity.Print("prompt answered: " + code);
+            target.SendMessage(PromoMethod, code);
             return true;
         }
 
         public static void showToastMessage(string msg)
         {
-            MainActivity.LastToast = msg;
             MainActivity.Print("toast: " + msg);
         }
 
