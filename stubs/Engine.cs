@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float Step = 0.02f;
+        const float Step = 0.02f;
 
         class Invocation
         {
@@ -438,7 +438,7 @@ namespace UnityEngine
         /// Calls a script's method by name, public or not, as Unity's messages do; an exception is
         /// logged and the loop goes on.
         /// </summary>
-        public static object Call(MonoBehaviour b, string method, params object[] args)
+        static object Call(MonoBehaviour b, string method, params object[] args)
         {
             MethodInfo m = Find(b.GetType(), method);
             if (m == null)

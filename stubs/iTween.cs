@@ -77,11 +77,11 @@ public class iTween : MonoBehaviour
         tween.isLocal = tween.Flag("islocal", false);
         if (kind == Kind.Fade)
         {
-            tween.to[0] = tween.Number("alpha", tween.Number("amount", 0f));
+            tween.to[0] = tween.Number("alpha", 0f);
         }
         else
         {
-            tween.ReadAxes(kind == Kind.Move ? "position" : kind == Kind.Rotate ? "rotation" : kind == Kind.Scale ? "scale" : "amount");
+            tween.ReadAxes();
         }
         if (moveFrom)
         {
@@ -296,15 +296,10 @@ public class iTween : MonoBehaviour
         }
     }
 
-    // Target values: a whole Vector3 under vectorKey, or single axes under x, y, z.
-    void ReadAxes(string vectorKey)
+    // Target values: a whole Vector3 under position, or single axes under x, y, z.
+    void ReadAxes()
     {
-        object whole = args[vectorKey];
-        if (whole is Transform place)
-        {
-            whole = isLocal ? place.localPosition : place.position;
-        }
-        if (whole is Vector3 v)
+        if (args["position"] is Vector3 v)
         {
             to = new float[] { v.x, v.y, v.z };
             axes = new bool[] { true, true, true };
@@ -350,11 +345,6 @@ public class iTween : MonoBehaviour
 
     EaseType ReadEase()
     {
-        object value = args["easetype"];
-        if (value is EaseType type)
-        {
-            return type;
-        }
-        return value is string s && Enum.TryParse(s, true, out EaseType parsed) ? parsed : EaseType.linear;
+        return args["easetype"] is EaseType type ? type : EaseType.linear;
     }
 }
