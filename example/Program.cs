@@ -31,55 +31,63 @@ public static class Program
         }
         Console.WriteLine("> " + line.Trim());
         string arg = words.Length > 1 ? words[1] : string.Empty;
-        switch (words[0])
+        try
         {
-            case "wait":
-                Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));
-                break;
-            case "click":
-                Click(arg, words.Skip(2).ToArray());
-                break;
-            case "tap":
-                GameObject target = GameObject.Find(arg);
-                if (target)
-                {
-                    Engine.Tap(target);
-                }
-                break;
-            case "key":
-                Engine.PressKey(Enum.Parse<KeyCode>(arg, true));
-                break;
-            case "pause":
-                Engine.Pause();
-                break;
-            case "resume":
-                Engine.Resume();
-                break;
-            case "answer":
-                Report(NativeDialog.Answer(arg), "no open dialog has the button " + arg);
-                break;
-            case "promo":
-                Report(com.bribevia.moregames.webViewClass.AnswerPromo(arg), "no prompt is open");
-                break;
-            case "install":
-                com.example.passmsg.MainActivity.InstalledPackages.Add(arg);
-                Console.WriteLine("installed " + arg);
-                break;
-            case "show":
-                foreach (GameObject go in Engine.Objects.Where(go => go.transform.parent == null))
-                {
-                    Show(go.transform, string.Empty, arg);
-                }
-                break;
-            case "prefs":
-                foreach (var pref in Engine.Prefs.OrderBy(p => p.Key, StringComparer.Ordinal))
-                {
-                    Console.WriteLine(pref.Key + " = " + pref.Value);
-                }
-                break;
-            default:
-                Console.WriteLine("unknown command: " + words[0]);
-                break;
+            switch (words[0])
+            {
+                case "wait":
+                    Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+                    break;
+                case "click":
+                    Click(arg, words.Skip(2).ToArray());
+                    break;
+                case "tap":
+                    GameObject target = GameObject.Find(arg);
+                    if (target)
+                    {
+                        Engine.Tap(target);
+                    }
+                    break;
+                case "key":
+                    Engine.PressKey(Enum.Parse<KeyCode>(arg, true));
+                    break;
+                case "pause":
+                    Engine.Pause();
+                    break;
+                case "resume":
+                    Engine.Resume();
+                    break;
+                case "answer":
+                    Report(NativeDialog.Answer(arg), "no open dialog has the button " + arg);
+                    break;
+                case "promo":
+                    Report(com.bribevia.moregames.webViewClass.AnswerPromo(arg), "no prompt is open");
+                    break;
+                case "install":
+                    com.example.passmsg.MainActivity.InstalledPackages.Add(arg);
+                    Console.WriteLine("installed " + arg);
+                    break;
+                case "show":
+                    foreach (GameObject go in Engine.Objects.Where(go => go.transform.parent == null))
+                    {
+                        Show(go.transform, string.Empty, arg);
+                    }
+                    break;
+                case "prefs":
+                    foreach (var pref in Engine.Prefs.OrderBy(p => p.Key, StringComparer.Ordinal))
+                    {
+                        Console.WriteLine(pref.Key + " = " + pref.Value);
+                    }
+                    break;
+                default:
+                    Console.WriteLine("unknown command: " + words[0]);
+                    break;
+            }
+        }
+        catch (Exception e)
+        {
+            Exception error = e is TargetInvocationException t ? t.InnerException : e;
+            Debug.LogError(error.GetType().Name + ": " + error.Message + " (" + line.Trim() + ")");
         }
     }
 
@@ -109,14 +117,7 @@ public static class Program
             return;
         }
         object[] values = method.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
-        try
-        {
-            method.Invoke(method.IsStatic ? null : script, values);
-        }
-        catch (TargetInvocationException e)
-        {
-            Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " (" + name + ")");
-        }
+        method.Invoke(method.IsStatic ? null : script, values);
     }
 
     static void Show(Transform t, string path, string name)
