@@ -90,7 +90,7 @@ public static class Program
             return;
         }
         Console.WriteLine("200 " + path);
-        Send(context.Response, 200, ContentType(file), File.ReadAllBytes(file));
+        Send(context.Response, 200, "application/octet-stream", File.ReadAllBytes(file));
     }
 
     static void Send(HttpListenerResponse response, int status, string type, byte[] body)
@@ -99,19 +99,5 @@ public static class Program
         response.ContentType = type;
         response.ContentLength64 = body.Length;
         response.OutputStream.Write(body, 0, body.Length);
-    }
-
-    static string ContentType(string file)
-    {
-        switch (Path.GetExtension(file).ToLowerInvariant())
-        {
-            case ".xml": return "text/xml";
-            case ".txt": return "text/plain";
-            case ".html": return "text/html";
-            case ".png": return "image/png";
-            case ".jpg": return "image/jpeg";
-            case ".jpeg": return "image/jpeg";
-            default: return "application/octet-stream";
-        }
     }
 }
