@@ -191,7 +191,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Destroys the scene's objects but those kept by DontDestroyOnLoad, builds the next scene,
-        /// wakes its objects, then sends OnLevelWasLoaded to every script.
+        /// wakes its objects, then sends OnLevelWasLoaded to every script (not for the first scene).
         /// </summary>
         static void LoadPending()
         {
@@ -200,6 +200,7 @@ namespace UnityEngine
                 return;
             }
             int index = scenes.FindIndex(s => s.name == pendingScene);
+            bool first = sceneIndex < 0;
             pendingScene = null;
             if (index < 0)
             {
@@ -213,7 +214,7 @@ namespace UnityEngine
             sceneIndex = index;
             sceneName = scenes[index].name;
             Print("-- scene " + sceneName);
-            int first = objects.Count;
+            int built = objects.Count;
             building = true;
             try
             {
@@ -223,7 +224,7 @@ namespace UnityEngine
             {
                 building = false;
             }
-            foreach (GameObject go in objects.Skip(first).ToList())
+            foreach (GameObject go in objects.Skip(built).ToList())
             {
                 if (go.activeInHierarchy)
                 {
@@ -235,7 +236,10 @@ namespace UnityEngine
                 loading.isDone = true;
                 loading = null;
             }
-            Broadcast("OnLevelWasLoaded", index);
+            if (!first)
+            {
+                Broadcast("OnLevelWasLoaded", index);
+            }
         }
 
         static IEnumerable<Transform> Tree(Transform t)
