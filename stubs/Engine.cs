@@ -277,7 +277,7 @@ namespace UnityEngine
             {
                 return;
             }
-            foreach (Transform t in Tree(go.transform).Where(t => t.gameObject.active))
+            foreach (Transform t in Tree(go.transform).Where(t => ActiveUpTo(t, go)))
             {
                 if (active)
                 {
@@ -290,6 +290,12 @@ namespace UnityEngine
                     Call(b, "OnDisable");
                 }
             }
+        }
+
+        /// <summary>Whether the object and its parents below top are active themselves.</summary>
+        static bool ActiveUpTo(Transform t, GameObject top)
+        {
+            return t.gameObject == top || (t.gameObject.active && ActiveUpTo(t.parent, top));
         }
 
         internal static GameObject Clone(GameObject original)

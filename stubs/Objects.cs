@@ -26,14 +26,10 @@ namespace UnityEngine
 
         internal Object Copy() => (Object)MemberwiseClone();
 
+        /// <summary>Copies a GameObject with its children and components.</summary>
         public static Object Instantiate(Object original)
         {
-            if (original is GameObject go)
-            {
-                return Engine.Clone(go);
-            }
-            Component c = (Component)original;
-            return Engine.Clone(c.gameObject).components[c.gameObject.components.IndexOf(c)];
+            return Engine.Clone((GameObject)original);
         }
 
         public static void Destroy(Object obj, float t = 0)
