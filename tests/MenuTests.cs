@@ -12,8 +12,6 @@ public class MenuTests
 
     static string Text(string path) => Play.Find(path).GetComponent<Text>().text;
 
-    static int Count(string text) => Engine.Output.Count(line => line.Contains(text));
-
     /// <summary>Goes to the game and back to the menu, as the game does; the menu is built, not started.</summary>
     static void Back(string cameFrom = "")
     {
@@ -107,7 +105,7 @@ public class MenuTests
         Play.ToMenu();
         Play.Do("click BtnAct_AdsRelated.Call_Promo", "promo WRONG", "click BtnAct_AdsRelated.Call_Promo", "promo");
         Assert.True(Play.Printed("worth $5.99"));
-        Assert.Equal(2, Count("toast: Invalid promo code"));
+        Assert.Equal(2, Play.Count("toast: Invalid promo code"));
         Assert.Equal(50, Coins);
         Play.Do("click BtnAct_AdsRelated.Call_Promo", "promo GUNS2016");
         Assert.Equal(2050, Coins);
@@ -195,14 +193,14 @@ public class MenuTests
         const string rate = "please take a moment to rate", share = "Share the game with your friends?";
         Play.ToMenu();
         Play.Do("click AdsManager.CheckRate 5 0", "click AdsManager.CheckRate 7 1", "click AdsManager.CheckRate 13 2", "wait 0.9");
-        Assert.Equal(0, Count(rate));
+        Assert.Equal(0, Play.Count(rate));
         Play.Do("wait 0.2", "answer RATED", "wait 1.5", "click AdsManager.CheckRate 1 0", "wait 0.1");
-        Assert.Equal(1, Count(rate));
+        Assert.Equal(1, Play.Count(rate));
         Assert.Equal(1, PlayerPrefs.GetInt(MyGamePrefs.Is_Rated));
         Assert.True(Play.Printed("[open] market://details?id=com.example.gungame"));
         Play.Do("click AdsManager.CheckShare 9 0", "click AdsManager.CheckShare 10 0.5", "wait 0.6", "answer YES");
         Play.Do("click AdsManager.CheckShare 18 0", "wait 0.1");
-        Assert.Equal(1, Count(share));
+        Assert.Equal(1, Play.Count(share));
         Assert.Equal(1, PlayerPrefs.GetInt(MyGamePrefs.Is_Shared));
         Assert.True(Play.Printed("[phone] share: Gun Simulator"));
     }

@@ -56,8 +56,14 @@ public static class Play
         return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
     }
 
+    /// <summary>How many printed lines hold the text.</summary>
+    public static int Count(string text)
+    {
+        return Engine.Output.Count(line => line.Contains(text));
+    }
+
     public static bool Printed(string text)
     {
-        return Engine.Output.Any(line => line.Contains(text));
+        return Count(text) > 0;
     }
 }

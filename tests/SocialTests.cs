@@ -16,8 +16,6 @@ public class SocialTests
 
     static void Tap() => Play.Do("tap FBLoginButton", "wait 0.6");
 
-    static int Count(string text) => Engine.Output.Count(line => line.Contains(text));
-
     static string Guns(bool flagged) => new string(Enumerable.Range(0, 50).Select(i => AchFlags.Contains(i) == flagged ? '1' : '0').ToArray());
 
     [Fact]
@@ -25,7 +23,7 @@ public class SocialTests
     {
         Play.Start();
         Play.Do("wait 6");
-        Assert.Equal(1, Count("[play games] signed in"));
+        Assert.Equal(1, Play.Count("[play games] signed in"));
         Assert.Equal(1, PlayerPrefs.GetInt("PlayingForFirstTime"));
         Assert.Equal("Sign Out", SignText());
         Play.Do("wait 5", "click BtnAct_AdsRelated.Call_Authenticate", "wait 2");
@@ -53,8 +51,8 @@ public class SocialTests
         PlayerPrefs.SetString(MyGamePrefs.UnlockedGuns, Guns(false));
         Play.Do("click AdsManager.CheckAch", "click BtnAct_AdsRelated.Call_Authenticate", "click BtnAct_AdsRelated.Call_AchShow");
         Assert.Empty(PlayGameServices.achievements);
-        Assert.Equal(1, Count("[play games] leaderboard"));
-        Assert.Equal(1, Count("[play games] achievements: "));
+        Assert.Equal(1, Play.Count("[play games] leaderboard"));
+        Assert.Equal(1, Play.Count("[play games] achievements: "));
         Assert.False(GameConfigs2015.ShowAchievementsOnSignIn || GameConfigs2015.ShowLeaderBoardsOnSignIn);
 
         PlayerPrefs.SetString(MyGamePrefs.UnlockedGuns, Guns(true));

@@ -16,11 +16,6 @@ public class StartupTests
         return xml;
     }
 
-    static int Count(string text)
-    {
-        return Engine.Output.Count(line => line.Contains(text));
-    }
-
     /// <summary>xmlPaths3, else backupLink, else the bundled file; menu ad image, menu at 3 s, install reported once, placeholder toasts.</summary>
     [Fact]
     public void StartupReadsTheFirstConfigFoundLoadsTheMenuAndReportsTheInstallOnce()
@@ -97,10 +92,10 @@ public class StartupTests
             Assert.True(ad.activeSelf);
             Assert.True(Play.Find("GameConfigs2015/UpdatePopup").activeSelf);
             Assert.Equal("utm_source=h3", gameConfigs.myReferrer);
-            Assert.Equal(1, Count("[ads] Unity Ads video"));
+            Assert.Equal(1, Play.Count("[ads] Unity Ads video"));
             Play.Do("click AdsManager.IngameAd 2", "click AdsManager.IngameAd 2");
-            Assert.Equal(1, Count("admob: interstitial shown"));
-            Assert.Equal(1, Count("[ads] Unity Ads video"));
+            Assert.Equal(1, Play.Count("admob: interstitial shown"));
+            Assert.Equal(1, Play.Count("[ads] Unity Ads video"));
             Assert.False(ad.activeSelf);
             Play.Do("click AdsManager.LevelCompAd 3", "wait 2.2");
             Assert.False(Play.Printed("[phone] rating:"));
@@ -108,7 +103,7 @@ public class StartupTests
             Assert.True(Play.Printed("[phone] rating: If you enjoy playing Gun Simulator"));
             Assert.True(ad.activeSelf);
             Play.Do("click AdsManager.LevelFailAd 4", "wait 1");
-            Assert.Equal(2, Count("[ads] Unity Ads video"));
+            Assert.Equal(2, Play.Count("[ads] Unity Ads video"));
             Play.Do("click ImageLoader.MenuAdClicked", "wait 0.1");
             Assert.True(Play.Printed("[open] http://studio.example/store/details?id=com.example.promoted"));
             Assert.Equal(1, server.Count("click.php #1 ?click_from=com.example.gungame&click_to=http%3A%2F%2Fstudio.example%2Fstore%2Fdetails%3Fid%3Dcom.example.promoted&click_type=menuad"));
@@ -200,15 +195,15 @@ public class StartupTests
             server.Serve("configs/allcommon.xml", Config("1_0_1234\" adtoaddelay=\"90", "1_4_2a\" adtoaddelay=\"20"));
             Play.Start();
             Play.Do("wait 3.2", "click AdsManager.IngameAd 2", "wait 21", "click AdsManager.IngameAd 2");
-            Assert.Equal(1, Count("admob: interstitial shown"));
-            Assert.Equal(1, Count("[ads] Unity Ads video"));
+            Assert.Equal(1, Play.Count("admob: interstitial shown"));
+            Assert.Equal(1, Play.Count("[ads] Unity Ads video"));
             Play.Do("wait 21", "click AdsManager.IngameAd 2");
-            Assert.Equal(2, Count("admob: interstitial shown"));
+            Assert.Equal(2, Play.Count("admob: interstitial shown"));
             Play.Do("click AdsManager.LevelFailAd 4", "wait 1");
-            Assert.Equal(2, Count("[ads] Unity Ads video"));
+            Assert.Equal(2, Play.Count("[ads] Unity Ads video"));
             PlayerPrefs.SetString(gameConfigs.NoAdsDone, "true");
             Play.Do("click AdsManager.LevelFailAd 4", "wait 1");
-            Assert.Equal(2, Count("[ads] Unity Ads video"));
+            Assert.Equal(2, Play.Count("[ads] Unity Ads video"));
         }
     }
 }
