@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -14,7 +15,8 @@ public class iTween : MonoBehaviour
         linear,
         easeInQuart,
         easeInQuint,
-        easeOutQuint
+        easeOutQuint,
+        easeOutExpo
     }
 
     enum Kind { Move, Rotate, Scale, Fade, Punch, Shake }
@@ -23,7 +25,7 @@ public class iTween : MonoBehaviour
     Hashtable args;
     float duration = 1f;
     float delay, waited, elapsed;
-    EaseType ease = EaseType.linear;
+    EaseType ease = EaseType.easeOutExpo;
     bool isLocal, running, finished, killed;
     float[] from = new float[3];
     float[] to = new float[3];
@@ -52,25 +54,26 @@ public class iTween : MonoBehaviour
     // Removes every tween running (or waiting for its delay) on the target.
     public static void Stop(GameObject target)
     {
-        if (!target)
-        {
-            return;
-        }
         foreach (iTween tween in target.GetComponents<iTween>())
         {
             tween.Kill();
         }
     }
 
+    // A tween identical to one on the target (same kind, same arguments) is dropped; the other goes on.
     static void Launch(GameObject target, Hashtable args, Kind kind, bool moveFrom)
     {
-        if (!target)
+        foreach (iTween other in target.GetComponents<iTween>())
         {
-            return;
+            if (!other.finished && other.kind == kind && other.args.Count == args.Count
+                && args.Keys.Cast<object>().All(key => other.args.ContainsKey(key) && Equals(other.args[key], args[key])))
+            {
+                return;
+            }
         }
         iTween tween = target.AddComponent<iTween>();
         tween.kind = kind;
-        tween.args = new Hashtable(args ?? new Hashtable(), StringComparer.OrdinalIgnoreCase);
+        tween.args = args;
         tween.duration = tween.Number("time", 1f);
         tween.delay = tween.Number("delay", 0f);
         tween.ease = tween.ReadEase();
@@ -98,12 +101,9 @@ public class iTween : MonoBehaviour
             tween.to = now;
             tween.Write(jump);
         }
-        if (tween.delay <= 0f)
-        {
-            tween.Begin();
-        }
     }
 
+    // A tween begins in its first update, after the tweens already on the object have updated.
     void Update()
     {
         if (finished)
@@ -239,6 +239,8 @@ public class iTween : MonoBehaviour
             case EaseType.easeOutQuint:
                 float u = 1f - t;
                 return 1f - u * u * u * u * u;
+            case EaseType.easeOutExpo:
+                return 1f - MathF.Pow(2f, -10f * t);
             default:
                 return t;
         }
@@ -345,6 +347,6 @@ public class iTween : MonoBehaviour
 
     EaseType ReadEase()
     {
-        return args["easetype"] is EaseType type ? type : EaseType.linear;
+        return args["easetype"] is EaseType type ? type : EaseType.easeOutExpo;
     }
 }

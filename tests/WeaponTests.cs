@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -31,6 +32,31 @@ public class WeaponTests
         Assert.InRange(Run("key Space", "Sniper", "Sniper/Trigger", "Sniper/Bolt"), 95, 101);
         Assert.Equal(0, Run("click PistolBendScript.TriggerFunction", "BendPistol", "BendPistol/Trigger"));
         Assert.Equal(0, Run("key S", "RPG", "RPG/Trigger", "RPG/Pull", "Shotgun", "Shotgun/Trigger", "Shotgun/Pump"));
+    }
+
+    /// <summary>A tween launched when another ends begins after it; one like a running tween is dropped.</summary>
+    [Fact]
+    public void KicksReachTheirEndBeforeTheyReturnAndRapidFireEndsAtRest()
+    {
+        ToGame();
+        Play.Do("key R", "wait 1.5", "key S", "key Space");
+        Transform shotgun = Play.Find("Shotgun").transform, shotgun3 = Play.Find("Shotgun3").transform, bolt = Play.Find("Sniper/Bolt").transform;
+        float[] lowest = new float[3];
+        for (int frame = 0; frame < 60; frame++)
+        {
+            Play.Do("wait 0.02");
+            lowest[0] = Math.Min(lowest[0], shotgun.eulerAngles.z);
+            lowest[1] = Math.Min(lowest[1], shotgun3.eulerAngles.z);
+            lowest[2] = Math.Min(lowest[2] == 0 ? bolt.position.x : lowest[2], bolt.position.x);
+        }
+        Assert.Equal(new[] { -2f, -2f, 27.1f }, lowest.Select(value => (float)Math.Round(value, 3)));
+        Assert.Equal(new[] { 0f, 0f, 27.3f }, new[] { shotgun.eulerAngles.z, shotgun3.eulerAngles.z, bolt.position.x }.Select(value => (float)Math.Round(value, 3)));
+        for (int shot = 0; shot < 10; shot++)
+        {
+            Play.Do("click MachineGun_Handler.Shoot", "wait 0.04");
+        }
+        Play.Do("wait 1");
+        Assert.Equal(6, Play.Find("MachineGun").transform.position.x);
     }
 
     [Fact]
