@@ -67,6 +67,10 @@ public static class Program
                     com.example.passmsg.MainActivity.InstalledPackages.Add(arg);
                     Console.WriteLine("installed " + arg);
                     break;
+                case "email":
+                    com.example.passmsg.MainActivity.Email = arg;
+                    Console.WriteLine("e-mail " + arg);
+                    break;
                 case "show":
                     foreach (GameObject go in Engine.Objects.Where(go => go.transform.parent == null))
                     {
@@ -101,14 +105,16 @@ public static class Program
 
     /// <summary>
     /// A UI button: calls Type.Method on the newest live script of that type (or the static
-    /// method), with the arguments converted to the method's parameters.
+    /// method), with the arguments converted to the method's parameters (optional ones left out
+    /// take their default values), and prints what it returns.
     /// </summary>
     static void Click(string name, string[] args)
     {
         string[] parts = name.Split('.');
         Type type = typeof(AdsManager).Assembly.GetType(parts[0]);
         MethodInfo method = type?.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public)
-            .FirstOrDefault(m => m.Name == parts[parts.Length - 1] && m.GetParameters().Length == args.Length);
+            .FirstOrDefault(m => m.Name == parts[parts.Length - 1] && m.GetParameters().Length >= args.Length
+                && m.GetParameters().Skip(args.Length).All(p => p.IsOptional));
         object script = Engine.Objects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<MonoBehaviour>())
             .LastOrDefault(b => b.GetType() == type);
         if (method == null || (!method.IsStatic && script == null))
@@ -116,8 +122,12 @@ public static class Program
             Console.WriteLine("no button " + name + " with " + args.Length + " argument(s) here");
             return;
         }
-        object[] values = method.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
-        method.Invoke(method.IsStatic ? null : script, values);
+        object[] values = method.GetParameters().Select((p, i) => i < args.Length ? Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture) : p.DefaultValue).ToArray();
+        object result = method.Invoke(method.IsStatic ? null : script, values);
+        if (method.ReturnType != typeof(void))
+        {
+            Console.WriteLine(name + " returned " + result);
+        }
     }
 
     static void Show(Transform t, string path, string name)

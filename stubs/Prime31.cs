@@ -1,5 +1,5 @@
 // Stand-ins for the Prime31 plugins: PlayGameServices (Google Play Games sign-in: signing in
-// always succeeds and raises signedInEvent; achievements and best scores are kept and printed) and
+// always succeeds and raises signedInEvent, signing out raises signedOutEvent; achievements and best scores are kept and printed) and
 // GoogleIAB (Google Play billing: it answers unpaid, so every purchase fails, unless a test sets
 // paid; an inventory query finds only the products a test gives).
 using System;
@@ -16,6 +16,7 @@ namespace Prime31
         public static Dictionary<string, long> bestScores = new Dictionary<string, long>();
 
         public static event Action signedInEvent;
+        public static event Action signedOutEvent;
 
         public static void authenticate()
         {
@@ -30,6 +31,7 @@ namespace Prime31
         {
             signedIn = false;
             Engine.Print("[play games] signed out");
+            signedOutEvent?.Invoke();
         }
 
         public static void showAchievements() => Engine.Print("[play games] achievements: " + string.Join(", ", achievements));

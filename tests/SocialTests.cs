@@ -29,7 +29,11 @@ public class SocialTests
         Play.Do("wait 5", "click BtnAct_AdsRelated.Call_Authenticate", "wait 2");
         Assert.False(PlayGameServices.isSignedIn());
         Assert.Equal("Sign In", SignText());
-        Play.Do("click AdsManager.Call_GPAuthenticate", "wait 2");
+        Play.Do("click MenuManager.BtnAct_LaodGame", "wait 0.1");
+        Application.LoadLevel("Menu");
+        Play.Do("wait 1.1");
+        Assert.Equal("Sign In", SignText());
+        Play.Do("click AdsManager.Call_GPAuthenticate", "wait 3");
         Assert.True(PlayGameServices.isSignedIn());
         Assert.Equal("Sign Out", SignText());
 

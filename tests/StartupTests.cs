@@ -16,7 +16,7 @@ public class StartupTests
         return xml;
     }
 
-    /// <summary>xmlPaths3, else backupLink, else the bundled file; menu ad image, menu at 3 s, install reported once, placeholder toasts.</summary>
+    /// <summary>xmlPaths3, else backupLink (one without more-games nodes), else the bundled file; menu ad image, menu at 3 s, install reported once, placeholder toasts.</summary>
     [Fact]
     public void StartupReadsTheFirstConfigFoundLoadsTheMenuAndReportsTheInstallOnce()
     {
@@ -25,7 +25,7 @@ public class StartupTests
             server.Serve("configs/allcommon.xml", Config("need=\"false", "need=\"true", "1_0_1234\" adtoaddelay=\"90", "5_24_13\" adtoaddelay=\"40",
                 "skiplevel=\"3\" gameversion=\"1.0", "skiplevel=\"6\" gameversion=\"2.5", "1.3\" lfaddelay=\"0.7", "2.5\" lfaddelay=\"0.5",
                 "gungame\"", "gunpro\"", "GUNS2016", "H3", "gamescount=\"2", "gamescount=\"1", "landscape.html", "h3.html"));
-            server.Serve("backup/allcommon.xml", Config("gameversion=\"1.0", "gameversion=\"3.5"));
+            server.Serve("backup/allcommon.xml", Config("gameversion=\"1.0", "gameversion=\"3.5", "<mg", "<nomg", "GUNS2016", "H4"));
             server.Serve("ads/menuad_landscape.png", "PNG");
             Play.Start();
             gameConfigs.mee.gameName = "yourgamename";
@@ -69,6 +69,8 @@ public class StartupTests
             });
             Play.Do("wait 0.2");
             Assert.Equal("3.5", gameConfigs.playStoreVersion);
+            Assert.Equal(string.Empty, gameConfigs.MoreAdClickLink);
+            Assert.Equal("H4", GameConfigs2015.mee.PromoCode);
             Assert.Equal(1, server.Count("installcount.php #1 ?gamesid=com.example.gungame"));
             Assert.Equal(0, server.Count("installcount.php #2"));
         }

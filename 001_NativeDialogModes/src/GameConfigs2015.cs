@@ -30,11 +30,7 @@ public class GameConfigs2015 : MonoBehaviour
     {
         mee = this;
         PlayGameServices.signedInEvent += OnSignedIn;
-    }
-
-    void OnDestroy()
-    {
-        PlayGameServices.signedInEvent -= OnSignedIn;
+        PlayGameServices.signedOutEvent += OnSignedOut;
     }
 
     /// <summary>
@@ -55,6 +51,11 @@ public class GameConfigs2015 : MonoBehaviour
         }
     }
 
+    void OnSignedOut()
+    {
+        CSignIn = false;
+    }
+
     static XmlNode ConfigNode(string name)
     {
         return ((XmlNode)gameConfigs.mee.xmlDoc).SelectNodes("gameconfigs/" + name)[0];
@@ -66,11 +67,15 @@ public class GameConfigs2015 : MonoBehaviour
     }
 
     /// <summary>
-    /// The more-games link: mg1 for portrait games, mg2 for landscape.
+    /// The more-games link: mg1 for portrait games, mg2 for landscape; kept as it is when the config has no such node.
     /// </summary>
     public void setMoreGames()
     {
-        gameConfigs.MoreAdClickLink = ConfigNode(ImageLoader.mee.isPortraitGame ? "mg1" : "mg2").Attributes.GetNamedItem("linkto").Value;
+        XmlNode node = ConfigNode(ImageLoader.mee.isPortraitGame ? "mg1" : "mg2");
+        if (node != null)
+        {
+            gameConfigs.MoreAdClickLink = node.Attributes.GetNamedItem("linkto").Value;
+        }
     }
 
     public static void moreGames()
