@@ -34,7 +34,6 @@ namespace UnityEngine
         internal static double now;
         internal static int sceneIndex = -1;
         internal static string sceneName = string.Empty;
-        internal static AsyncOperation loading;
         static List<(string name, Action build)> scenes = new List<(string, Action)>();
         static List<Invocation> invocations = new List<Invocation>();
         static List<Routine> routines = new List<Routine>();
@@ -231,11 +230,6 @@ namespace UnityEngine
                     Wake(go);
                 }
             }
-            if (loading != null)
-            {
-                loading.isDone = true;
-                loading = null;
-            }
             if (!first)
             {
                 Broadcast("OnLevelWasLoaded", index);
@@ -300,22 +294,8 @@ namespace UnityEngine
 
         internal static GameObject Clone(GameObject original)
         {
-            var map = new Dictionary<Object, Object>();
-            GameObject copy = CopyTree(original, map);
+            GameObject copy = CopyTree(original);
             copy.name = original.name + "(Clone)";
-            foreach (Component c in map.Values.OfType<Component>())
-            {
-                for (Type type = c.GetType(); type != typeof(Component); type = type.BaseType)
-                {
-                    foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        if (f.GetValue(c) is Object o && map.TryGetValue(o, out Object mapped) && type != typeof(Transform))
-                        {
-                            f.SetValue(c, mapped);
-                        }
-                    }
-                }
-            }
             if (!building)
             {
                 foreach (Transform t in Tree(copy.transform).Where(t => t.gameObject.activeInHierarchy))
@@ -326,12 +306,11 @@ namespace UnityEngine
             return copy;
         }
 
-        static GameObject CopyTree(GameObject original, Dictionary<Object, Object> map)
+        static GameObject CopyTree(GameObject original)
         {
             var go = (GameObject)original.Copy();
             go.components = new List<Component>();
             go.persistent = false;
-            map[original] = go;
             objects.Add(go);
             foreach (Component c in original.components.Where(c => !c.destroyed))
             {
@@ -347,11 +326,10 @@ namespace UnityEngine
                     t.children = new List<Transform>();
                 }
                 go.components.Add(copy);
-                map[c] = copy;
             }
             foreach (Transform child in original.transform.children)
             {
-                Transform t = CopyTree(child.gameObject, map).transform;
+                Transform t = CopyTree(child.gameObject).transform;
                 t.parentTransform = go.transform;
                 go.transform.children.Add(t);
             }

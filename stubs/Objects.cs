@@ -122,11 +122,6 @@ namespace UnityEngine
             Engine.Send(this, methodName, null, options == SendMessageOptions.RequireReceiver);
         }
 
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            Engine.Send(this, methodName, new[] { value }, options == SendMessageOptions.RequireReceiver);
-        }
-
         /// <summary>The first active object of that name, as in Unity.</summary>
         public static GameObject Find(string name)
         {

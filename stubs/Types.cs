@@ -21,8 +21,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public static Vector3 zero => new Vector3(0, 0, 0);
-
         public static Vector3 one => new Vector3(1, 1, 1);
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -138,7 +136,6 @@ namespace UnityEngine
 
     public class AsyncOperation
     {
-        public bool isDone { get; internal set; }
     }
 
     public static class Application
@@ -155,7 +152,7 @@ namespace UnityEngine
         public static AsyncOperation LoadLevelAsync(string name)
         {
             Engine.RequestLoad(name);
-            return Engine.loading = new AsyncOperation();
+            return new AsyncOperation();
         }
     }
 
@@ -177,7 +174,6 @@ namespace UnityEngine
 
     public class Texture2D : Object
     {
-        public byte[] bytes;
     }
 
     /// <summary>A real HTTP GET, done in the constructor; http_proxy is honoured.</summary>
@@ -190,7 +186,7 @@ namespace UnityEngine
 
         public string text => bytes == null ? string.Empty : Encoding.UTF8.GetString(bytes);
 
-        public Texture2D texture => new Texture2D { bytes = bytes };
+        public Texture2D texture => new Texture2D();
 
         public WWW(string url)
         {

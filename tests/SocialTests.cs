@@ -29,8 +29,7 @@ public class SocialTests
         Play.Do("wait 5", "click BtnAct_AdsRelated.Call_Authenticate", "wait 2");
         Assert.False(PlayGameServices.isSignedIn());
         Assert.Equal("Sign In", SignText());
-        Play.Do("click MenuManager.BtnAct_LaodGame", "wait 0.1");
-        Application.LoadLevel("Menu");
+        MenuTests.Back();
         Play.Do("wait 1.1");
         Assert.Equal("Sign In", SignText());
         Play.Do("click AdsManager.Call_GPAuthenticate", "wait 3");

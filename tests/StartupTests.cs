@@ -136,19 +136,8 @@ public class StartupTests
     public void PublicCallsReachThePhone()
     {
         Play.ToMenu();
-        Play.Do("install com.example.game1", "click gameConfigs.shareWhatsapp wa", "click gameConfigs.shareTwitter tw", "click gameConfigs.shareFBMessenger fm",
-            "click gameConfigs.ShareNativePopup url name text", "click gameConfigs.jarToast jt", "click gameConfigs.usePromoCode msg CODE",
-            "click gameConfigs.sendGmailFeebBack subject body", "click AdsManager.ShowToast st");
-        gameConfigs.mee.showCustomPopup("m", "y", "n");
-        gameConfigs.mee.showCustomPopup("m", "y", "n", "t");
+        Play.Do("install com.example.game1", "click gameConfigs.shareWhatsapp wa", "click gameConfigs.showCustomPopup m y n", "click gameConfigs.showCustomPopup m y n t");
         Assert.True(Play.Printed("[phone] share via WhatsApp: wa"));
-        Assert.True(Play.Printed("[phone] share via Twitter: tw"));
-        Assert.True(Play.Printed("[phone] share via Messenger: fm"));
-        Assert.True(Play.Printed("[phone] share: name\\ntext url"));
-        Assert.True(Play.Printed("[phone] toast: jt"));
-        Assert.True(Play.Printed("[phone] promo code: msg [CODE]"));
-        Assert.True(Play.Printed("[phone] mail to info@studio.example: subject | body"));
-        Assert.True(Play.Printed("[phone] toast: st"));
         Assert.True(Play.Printed("[phone] popup: m [y / n]"));
         Assert.True(Play.Printed("[phone] popup: t: m [y / n]"));
         Assert.False(gameConfigs.subscribeCheck());

@@ -7,7 +7,7 @@ using Xunit;
 public class WeaponTests
 {
     [Fact]
-    public void PistolFiresKicksBackDropsAShellAndReloads()
+    public void PistolFiresKicksBackDropsAShellAndComesBack()
     {
         Play.ToMenu();
         Play.Do("click MenuManager.BtnAct_LaodGame", "wait 0.1", "click PistolScript.TriggerFunction", "wait 0.12");
@@ -63,6 +63,7 @@ public class WeaponTests
     public void EachGunReloadsAndBringsItsPartsBack()
     {
         ToGame();
+        Run("click PistolScript.GunReloadFunctions", "Pistol/Magazine");
         Run("click Gun_5Script.BulletLoading", "Gun5/Bullet", "Gun5/Refiller");
         Run("click MachineGun_Handler.ReloadGun", "MachineGun/Magazine");
         Run("click MachineGunsScripts.GunReloadFunctions", "MachineGun2/Magazine");

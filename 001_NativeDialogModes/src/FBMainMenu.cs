@@ -21,17 +21,12 @@ public class FBMainMenu : MonoBehaviour
         FBLoginButton.LoginEvent += OnLoginClicked;
     }
 
-    void OnDestroy()
-    {
-        FBLoginButton.LoginEvent -= OnLoginClicked;
-    }
-
     void OnLoginClicked()
     {
         if (FB.IsLoggedIn)
         {
             FB.Logout();
-            LoggedInEvent?.Invoke(false);
+            if (LoggedInEvent != null) LoggedInEvent(false);
         }
         else
         {
@@ -41,7 +36,7 @@ public class FBMainMenu : MonoBehaviour
 
     void OnLoggedIn(bool isLoggedIn)
     {
-        LoggedInEvent?.Invoke(isLoggedIn);
+        if (LoggedInEvent != null) LoggedInEvent(isLoggedIn);
         if (isLoggedIn && IsShareOnLoggedIn)
         {
             ShareLevelComplete();

@@ -17,11 +17,6 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
         RewardBasedVideoAd.Instance.LoadAd(RewardVideoUnitId);
     }
 
-    void OnDestroy()
-    {
-        RewardBasedVideoAd.Instance.OnAdRewarded -= HandleRewardBasedVideoRewarded;
-    }
-
     public void ShowRewardBasedVideo()
     {
         if (RewardBasedVideoAd.Instance.IsLoaded())

@@ -23,13 +23,6 @@ public class InAppPurchaseManager : MonoBehaviour
         GoogleIAB.queryInventory(allSkus);
     }
 
-    void OnDestroy()
-    {
-        GoogleIAB.queryInventorySucceededEvent -= OnInventory;
-        GoogleIAB.purchaseSucceededEvent -= OnPurchased;
-        GoogleIAB.purchaseFailedEvent -= OnPurchaseFailed;
-    }
-
     void OnInventory(Dictionary<string, string> prices)
     {
         foreach (KeyValuePair<string, string> price in prices)
