@@ -25,7 +25,7 @@ public class iTween : MonoBehaviour
     Hashtable args;
     float duration = 1f;
     float delay, waited, elapsed;
-    EaseType ease = EaseType.easeOutExpo;
+    EaseType ease;
     bool isLocal, running, finished, killed;
     float[] from = new float[3];
     float[] to = new float[3];
