@@ -174,6 +174,7 @@ public class MenuTests
         Play.ToMenu(() => MainActivity.InstalledPackages.Add(Game1));
         Assert.Equal("Installed", PlayerPrefs.GetString(Game1));
         Assert.Equal(2, GameConfigs2015.CurrentDownloadGame);
+        Play.Do("click AdsManager.MenuAd 1");
         Assert.True(Play.Find("Canvas/BtnDownloadGame").activeSelf);
         Play.Do("install " + Game2);
         Back();

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using com.example.passmsg;
@@ -85,9 +86,9 @@ public class StartupTests
     {
         using (var server = new StudioServerFixture())
         {
-            server.Serve("configs/allcommon.xml", Config("need=\"false", "need=\"true", "1_0_1234", "13_4_123", "gameversion=\"1.0", "gameversion=\"2.5"));
+            server.Serve("configs/allcommon.xml", Config("need=\"false", "need=\"true", "1_0_1234", "13_4_123", "gameversion=\"1.0", "gameversion=\"1.10"));
             server.Serve("ads/menuad_landscape.png", "PNG");
-            Play.Start(() => MainActivity.Referrer = "utm_source=h3");
+            Play.Start(() => { MainActivity.Referrer = "utm_source=h3"; MainActivity.VersionName = "1.9"; });
             gameConfigs.mee.ratingTimeInSec = 5;
             Play.Do("wait 3.2");
             GameObject ad = Play.Find("GameConfigs2015/MenuAd");
@@ -148,7 +149,7 @@ public class StartupTests
         Assert.False(gameConfigs.isGameInstalled("com.example.game2"));
     }
 
-    /// <summary>need false: no image; adtoaddelay under 15: the first ad waits the timer and AdMob is requested again after 1 s; st with two parts: menu forced at 10 s.</summary>
+    /// <summary>need false: no image; adtoaddelay under 15: the first ad waits the timer and AdMob is requested again after 1 s; a menu load due after the forced one at 10 s (on a comma-decimal phone) is not done again; st with two parts: menu forced at 10 s.</summary>
     [Fact]
     public void ConfigBranchesDecideTheMenuAdTheShortAdTimerAndTheForcedMenuLoad()
     {
@@ -168,6 +169,20 @@ public class StartupTests
             Assert.False(Play.Printed("Integer requesteddd admob"));
             Play.Do("wait 0.2");
             Assert.True(Play.Printed("Integer requesteddd admob"));
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Play.Start();
+                ImageLoader.mee.menuLevelLoadTime = 11;
+                Play.Do("wait 12");
+                Assert.Equal(1, Play.Count("-- scene Menu"));
+                Assert.Equal(1.3f, gameConfigs.LcAdDelay);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             server.Serve("configs/allcommon.xml", Config("1_0_1234", "1_0"));
             Play.Start();
             Play.Do("wait 9.9");

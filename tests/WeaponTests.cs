@@ -34,7 +34,7 @@ public class WeaponTests
         Assert.Equal(0, Run("key S", "RPG", "RPG/Trigger", "RPG/Pull", "Shotgun", "Shotgun/Trigger", "Shotgun/Pump"));
     }
 
-    /// <summary>A tween launched when another ends begins after it; one like a running tween is dropped.</summary>
+    /// <summary>A tween launched when another ends begins after it; one like a running tween is dropped; a second shot during the kick leaves the gun at rest.</summary>
     [Fact]
     public void KicksReachTheirEndBeforeTheyReturnAndRapidFireEndsAtRest()
     {
@@ -57,6 +57,8 @@ public class WeaponTests
         }
         Play.Do("wait 1");
         Assert.Equal(6, Play.Find("MachineGun").transform.position.x);
+        Play.Do("key S", "wait 0.1", "key S", "wait 3");
+        Assert.Equal(new[] { 18f, 21f }, new[] { Play.Find("RPG").transform.position.x, Play.Find("Shotgun").transform.position.x });
     }
 
     [Fact]

@@ -337,6 +337,8 @@ public class AdsManager : MonoBehaviour {
     /// </summary>
     public void Check_InitGamesDownload()
     {
+        // Counted afresh on each menu visit, so installed games are not counted twice.
+        DounloadedGamesCount = 0;
         for (int Count = 0; (Count < int.Parse(GameConfigs2015.mee.DownloadGamesCount)); Count++)
         {
             if (!(PlayerPrefs.HasKey (GameConfigs2015.mee.DownloadGamesBundleIds [Count])))

@@ -19,11 +19,11 @@ public class RPG : MonoBehaviour
     int mi_bulletCount;
     Vector3 mv_backPosition;
     Vector3 mv_initialPosi;
-    bool mb_readyToFire;
+    bool mb_readyToFire = true;
 	// Use this for initialization
 	void Start () 
 	{
-		
+        mv_initialPosi = transform.position;
 	}
 	// Update is called once per frame
 	void Update () 
@@ -52,6 +52,11 @@ public class RPG : MonoBehaviour
 
     public void Shoot()
     {       
+        if (!mb_readyToFire)
+        {
+            return;
+        }
+        mb_readyToFire = false;
         ShootEffect();
     }
     void ShootEffect()
@@ -67,7 +72,7 @@ public class RPG : MonoBehaviour
             iTween.RotateTo(mt_trigger.gameObject, iTween.Hash("z", mf_trigValue, "Time", 0.1, "delay", 0, "easetype", iTween.EaseType.linear, "islocal", true));
         }
 
-        iTween.MoveTo(this.gameObject, iTween.Hash("x", transform.position.x - 0.05f, "Time", 0.1, "delay", 0, "easetype", iTween.EaseType.easeInQuint));
+        iTween.MoveTo(this.gameObject, iTween.Hash("x", mv_initialPosi.x - 0.05f, "Time", 0.1, "delay", 0, "easetype", iTween.EaseType.easeInQuint));
         iTween.RotateTo(this.gameObject, iTween.Hash("x", -2, "Time", 0.1, "delay", 0, "easetype", iTween.EaseType.easeInQuint, "OnComplete", "BackToInitialPosition", "OnCompleteTarget", this.gameObject));
     }
 
@@ -76,7 +81,7 @@ public class RPG : MonoBehaviour
         Debug.Log("BACK POSI");
         iTween.RotateTo(mt_trigger.gameObject, iTween.Hash("x", 0, "y", 0, "z", 0, "Time", 0.1, "delay", 0.1, "easetype", iTween.EaseType.linear, "islocal", true));
 
-        iTween.MoveTo(this.gameObject, iTween.Hash("x", transform.position.x + 0.05f, "Time", 0.1, "delay", 0, "easetype", iTween.EaseType.easeOutQuint));
+        iTween.MoveTo(this.gameObject, iTween.Hash("x", mv_initialPosi.x, "Time", 0.1, "delay", 0, "easetype", iTween.EaseType.easeOutQuint));
         iTween.RotateTo(this.gameObject, iTween.Hash("x", 0, "Time", 0.1, "delay", 0, "easetype", iTween.EaseType.easeInQuint, "OnComplete", "PullBackReloadEffect", "OnCompleteTarget", this.gameObject));
 
         iTween.MoveTo(mt_reloadShell.gameObject, iTween.Hash("z", 3, "time", 0.25f, "easetype", iTween.EaseType.linear, "islocal", true));

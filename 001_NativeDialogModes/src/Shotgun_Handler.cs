@@ -19,11 +19,12 @@ public class Shotgun_Handler : MonoBehaviour
     int mi_bulletCount;
     Vector3 mv_backPosition;
     Vector3 mv_initialPosi;
-    bool mb_readyToFire;
+    bool mb_readyToFire = true;
 	// Use this for initialization
 	void Start () 
 	{
         mpart_shellFall.Stop();
+        mv_initialPosi = transform.position;
 	}
 	// Update is called once per frame
 	void Update () 
@@ -49,6 +50,11 @@ public class Shotgun_Handler : MonoBehaviour
 
     public void Shoot()
     {       
+        if (!mb_readyToFire)
+        {
+            return;
+        }
+        mb_readyToFire = false;
         ShootEffect();
         Debug.Log("Shot Gun");
     }
@@ -58,14 +64,14 @@ public class Shotgun_Handler : MonoBehaviour
         mpart_muzzleFlash.Play();
         if (mb_trigXaxis)
         {
-            iTween.RotateTo(mt_trigger.gameObject, iTween.Hash("y", mf_trigValue, "Time", 0.1, "delay", 0, "easetype", iTween.EaseType.linear, "islocal", true));
+            iTween.RotateTo(mt_trigger.gameObject, iTween.Hash("x", mf_trigValue, "Time", 0.1, "delay", 0, "easetype", iTween.EaseType.linear, "islocal", true));
         }
         else if (mb_trigZaxis)
         {
             iTween.RotateTo(mt_trigger.gameObject, iTween.Hash("z", mf_trigValue, "Time", 0.1, "delay", 0, "easetype", iTween.EaseType.linear, "islocal", true));
         }
 
-        iTween.MoveTo(this.gameObject, iTween.Hash("x", transform.position.x - 0.05f, "Time", 0.1, "delay", 0, "easetype", iTween.EaseType.easeInQuint, "OnComplete", "BackToInitialPosition", "OnCompleteTarget", this.gameObject));
+        iTween.MoveTo(this.gameObject, iTween.Hash("x", mv_initialPosi.x - 0.05f, "Time", 0.1, "delay", 0, "easetype", iTween.EaseType.easeInQuint));
         iTween.RotateTo(this.gameObject, iTween.Hash("z", -2, "Time", 0.1, "delay", 0, "easetype", iTween.EaseType.easeInQuint, "OnComplete", "BackToInitialPosition", "OnCompleteTarget", this.gameObject));
     }
 
@@ -75,7 +81,7 @@ public class Shotgun_Handler : MonoBehaviour
 
         iTween.RotateTo(mt_trigger.gameObject, iTween.Hash("x", 0, "y", 0, "z", 0, "Time", 0.1, "delay", 0.1, "easetype", iTween.EaseType.linear, "islocal", true));
 
-        iTween.MoveTo(this.gameObject, iTween.Hash("x", transform.position.x + 0.05f, "Time", 0.1, "delay", 0, "easetype", iTween.EaseType.easeOutQuint));
+        iTween.MoveTo(this.gameObject, iTween.Hash("x", mv_initialPosi.x, "Time", 0.1, "delay", 0, "easetype", iTween.EaseType.easeOutQuint));
         iTween.RotateTo(this.gameObject, iTween.Hash("z", 0, "Time", 0.1, "delay", 0, "easetype", iTween.EaseType.easeInQuint, "OnComplete", "PullBackReloadEffect", "OnCompleteTarget", this.gameObject));
         
     }

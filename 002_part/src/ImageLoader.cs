@@ -46,8 +46,11 @@ public class ImageLoader : MonoBehaviour
             Debug.Log("Menu ad image error: " + www.error);
         }
         yield return new WaitForSeconds(menuLevelLoadTime);
-        gameConfigs.LoadedNextScene = true;
-        AsyncOperationObj = Application.LoadLevelAsync(menuLevelName);
+        if (!gameConfigs.LoadedNextScene)
+        {
+            gameConfigs.LoadedNextScene = true;
+            AsyncOperationObj = Application.LoadLevelAsync(menuLevelName);
+        }
     }
 
     void myreferrer(string referrer)

@@ -16,7 +16,7 @@ public class gameConfigs : MonoBehaviour
     public List<int> SubscribePopupInThisLevels;
 
     public static bool  ForMobile = true;
-    public static bool LoadedNextScene = false;  // true if scene switches by internal game logic instead of loadNextSceneForceFully() timer
+    public static bool LoadedNextScene = false;  // true once the menu load has started, by internal game logic or by the loadNextSceneForceFully() timer
 
     public static List<string> MENUfs = new List<string>();
     public static List<string> INGAMEfs = new List<string>();
@@ -370,6 +370,20 @@ public class gameConfigs : MonoBehaviour
         Debug.LogError("loadAdmobForMenu");
     }
 
+    static bool isNewerVersion(string newer, string current)
+    {
+        string[] a = newer.Split('.'), b = current.Split('.');
+        for (int i = 0; i < a.Length || i < b.Length; i++)
+        {
+            int x = i < a.Length ? int.Parse(a[i]) : 0, y = i < b.Length ? int.Parse(b[i]) : 0;
+            if (x != y)
+            {
+                return x > y;
+            }
+        }
+        return false;
+    }
+
     public void runActions(string actionn, int levelNumber = 1)
     {
         Debug.Log(" --> " + actionn);
@@ -391,10 +405,10 @@ public class gameConfigs : MonoBehaviour
                 AndroidJavaClass gameDrive = new AndroidJavaClass("com.example.passmsg.MainActivity");
                 string versionName = gameDrive.CallStatic<string>("getVersionName");
 
-                Debug.Log("Samtm versions " + float.Parse(playStoreVersion) + ">" + float.Parse(versionName));
-                // Versions are compared as floats, so "0.2" from the config beats an installed
-                // "0.1". Either string must parse as a number, or an exception is thrown.
-                if (float.Parse(playStoreVersion) > float.Parse(versionName))
+                Debug.Log("Samtm versions " + playStoreVersion + ">" + versionName);
+                // Versions are compared part by part as whole numbers, so "1.10" from the config
+                // beats an installed "1.9". Each part must parse as a number, or an exception is thrown.
+                if (isNewerVersion(playStoreVersion, versionName))
                 {
                     Debug.Log("Samtm Update version Now..");
                     if (updatePopup) {
@@ -696,8 +710,8 @@ public class gameConfigs : MonoBehaviour
                 Screen.fullScreen = false;
             }
 
-            LcAdDelay = float.Parse(((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("lcaddelay").Value);
-            LfAdDelay = float.Parse(((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("lfaddelay").Value);
+            LcAdDelay = float.Parse(((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("lcaddelay").Value, System.Globalization.CultureInfo.InvariantCulture);
+            LfAdDelay = float.Parse(((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("lfaddelay").Value, System.Globalization.CultureInfo.InvariantCulture);
 
             FBShareURL = ((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/shareLink")[0].Attributes.GetNamedItem("urlFB").Value;
             FBShareIcon = ((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/shareLink")[0].Attributes.GetNamedItem("urlICON").Value;
@@ -785,7 +799,11 @@ public class gameConfigs : MonoBehaviour
     void loadmenusomedelay()
     {
         // This marks the scene switch as handled, so loadNextSceneForceFully does not load the
-        // menu a second time.
+        // menu a second time; where that or the menu ad has loaded it already, nothing is done.
+        if (LoadedNextScene)
+        {
+            return;
+        }
         LoadedNextScene = true;
         ImageLoader.mee.AsyncOperationObj = Application.LoadLevelAsync(ImageLoader.mee.menuLevelName);
     }
@@ -799,6 +817,7 @@ public class gameConfigs : MonoBehaviour
         if (LoadedNextScene == false)
         {
             Debug.Log("-- Loading next scene forcefully");
+            LoadedNextScene = true;
             ImageLoader.mee.AsyncOperationObj = Application.LoadLevelAsync(ImageLoader.mee.menuLevelName);
         }
     }
