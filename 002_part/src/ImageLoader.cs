@@ -46,11 +46,8 @@ public class ImageLoader : MonoBehaviour
             Debug.Log("Menu ad image error: " + www.error);
         }
         yield return new WaitForSeconds(menuLevelLoadTime);
-        if (!gameConfigs.LoadedNextScene)
-        {
-            gameConfigs.LoadedNextScene = true;
-            AsyncOperationObj = Application.LoadLevelAsync(menuLevelName);
-        }
+        // gameConfigs loads the menu, unless it is loaded already.
+        gameObject.SendMessage("loadmenusomedelay");
     }
 
     void myreferrer(string referrer)

@@ -799,7 +799,8 @@ public class gameConfigs : MonoBehaviour
     void loadmenusomedelay()
     {
         // This marks the scene switch as handled, so loadNextSceneForceFully does not load the
-        // menu a second time; where that or the menu ad has loaded it already, nothing is done.
+        // menu a second time; where that has loaded it already, nothing is done. The menu ad path
+        // calls this too, once its image is in.
         if (LoadedNextScene)
         {
             return;
