@@ -58,7 +58,7 @@ public class GameConfigs2015 : MonoBehaviour
 
     static XmlNode ConfigNode(string name)
     {
-        return ((XmlNode)gameConfigs.mee.xmlDoc).SelectNodes("gameconfigs/" + name)[0];
+        return gameConfigs.mee.xmlDoc.SelectNodes("gameconfigs/" + name)[0];
     }
 
     public static void SetSkipLevel()

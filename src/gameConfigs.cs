@@ -685,7 +685,7 @@ public class gameConfigs : MonoBehaviour
 
             // All of these lookups expect the skip, shareLink, promocode and downloadgamereward
             // nodes to exist; a missing node or attribute throws here.
-            string LevelXMLNum = ((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("levelxmlversion").Value;
+            string LevelXMLNum = mee.xmlDoc.SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("levelxmlversion").Value;
             string PrefsLevelXMLNum = PlayerPrefs.GetString("XMLVersionNew", string.Empty);
 
             // A changed levelxmlversion flags GameConfigs2015 to refresh level data, and the new
@@ -698,9 +698,9 @@ public class gameConfigs : MonoBehaviour
 
             GameConfigs2015.SetSkipLevel();
 
-            playStoreVersion = ((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("gameversion").Value;
+            playStoreVersion = mee.xmlDoc.SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("gameversion").Value;
 
-            string isfull = ((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("isfullscreen").Value;
+            string isfull = mee.xmlDoc.SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("isfullscreen").Value;
             if (isfull == "true")
             {
                 Screen.fullScreen = true;
@@ -710,23 +710,23 @@ public class gameConfigs : MonoBehaviour
                 Screen.fullScreen = false;
             }
 
-            LcAdDelay = float.Parse(((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("lcaddelay").Value, System.Globalization.CultureInfo.InvariantCulture);
-            LfAdDelay = float.Parse(((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("lfaddelay").Value, System.Globalization.CultureInfo.InvariantCulture);
+            LcAdDelay = float.Parse(mee.xmlDoc.SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("lcaddelay").Value, System.Globalization.CultureInfo.InvariantCulture);
+            LfAdDelay = float.Parse(mee.xmlDoc.SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("lfaddelay").Value, System.Globalization.CultureInfo.InvariantCulture);
 
-            FBShareURL = ((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/shareLink")[0].Attributes.GetNamedItem("urlFB").Value;
-            FBShareIcon = ((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/shareLink")[0].Attributes.GetNamedItem("urlICON").Value;
+            FBShareURL = mee.xmlDoc.SelectNodes("gameconfigs/shareLink")[0].Attributes.GetNamedItem("urlFB").Value;
+            FBShareIcon = mee.xmlDoc.SelectNodes("gameconfigs/shareLink")[0].Attributes.GetNamedItem("urlICON").Value;
 
             //adonReward
-            if (((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("adonReward") != null)
+            if (mee.xmlDoc.SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("adonReward") != null)
             {
-                adonRewardTEmp = ((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("adonReward").Value;
+                adonRewardTEmp = mee.xmlDoc.SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("adonReward").Value;
             }
 
             GameConfigs2015.mee.setMoreGames();
 
 
             // Subscribe popups in each level
-            XmlNode gameConfigNode = ((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/skip")[0];
+            XmlNode gameConfigNode = mee.xmlDoc.SelectNodes("gameconfigs/skip")[0];
             if (gameConfigNode.Attributes.GetNamedItem("subcribeon") != null)
             {
 
@@ -746,12 +746,12 @@ public class gameConfigs : MonoBehaviour
 
 
             // Promocodes
-            GameConfigs2015.mee.PromoCode = ((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/promocode")[0].Attributes.GetNamedItem("code").Value;
-            GameConfigs2015.mee.PromoCoins = ((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/promocode")[0].Attributes.GetNamedItem("promocoins").Value;
+            GameConfigs2015.mee.PromoCode = mee.xmlDoc.SelectNodes("gameconfigs/promocode")[0].Attributes.GetNamedItem("code").Value;
+            GameConfigs2015.mee.PromoCoins = mee.xmlDoc.SelectNodes("gameconfigs/promocode")[0].Attributes.GetNamedItem("promocoins").Value;
 
 
             // Games To Install
-            GameConfigs2015.mee.DownloadGamesCount = ((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/downloadgamereward")[0].Attributes.GetNamedItem("gamescount").Value;
+            GameConfigs2015.mee.DownloadGamesCount = mee.xmlDoc.SelectNodes("gameconfigs/downloadgamereward")[0].Attributes.GetNamedItem("gamescount").Value;
 
             // Two arrays of gamescount entries are filled from attributes gamelink1..gamelinkN.
             // The bundle id is the text after the first '=', so ".../details?id=com.x" gives
@@ -763,9 +763,9 @@ public class gameConfigs : MonoBehaviour
                 print("DownloadGamesReward : " + int.Parse(GameConfigs2015.mee.DownloadGamesCount));
                 for (int i = 0; i < GameConfigs2015.mee.DownloadGamesLinks.Length; i++)
                 {
-                    if (((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/downloadgamereward")[0].Attributes.GetNamedItem("gamelink" + (i + 1)).Value != null)
+                    if (mee.xmlDoc.SelectNodes("gameconfigs/downloadgamereward")[0].Attributes.GetNamedItem("gamelink" + (i + 1)).Value != null)
                     {
-                        GameConfigs2015.mee.DownloadGamesLinks[i] = ((XmlNode)mee.xmlDoc).SelectNodes("gameconfigs/downloadgamereward")[0].Attributes.GetNamedItem("gamelink" + (i + 1)).Value;
+                        GameConfigs2015.mee.DownloadGamesLinks[i] = mee.xmlDoc.SelectNodes("gameconfigs/downloadgamereward")[0].Attributes.GetNamedItem("gamelink" + (i + 1)).Value;
                         string[] tempDownloadURL = GameConfigs2015.mee.DownloadGamesLinks[i].Split(new string[] { "=" }, System.StringSplitOptions.None);
                         GameConfigs2015.mee.DownloadGamesBundleIds[i] = tempDownloadURL[1];
                     }
@@ -775,15 +775,15 @@ public class gameConfigs : MonoBehaviour
             // The exit page URL is taken from mg1 for portrait games and mg2 for landscape. It is
             // preloaded in the web view with "justloaddontshow" so it is ready when exit is
             // pressed.
-            if (((XmlNode)xmlDoc).SelectNodes("gameconfigs/mg1") != null && ((XmlNode)xmlDoc).SelectNodes("gameconfigs/mg2") != null)
+            if (xmlDoc.SelectNodes("gameconfigs/mg1") != null && xmlDoc.SelectNodes("gameconfigs/mg2") != null)
             {
-                if (((XmlNode)xmlDoc).SelectNodes("gameconfigs/mg1")[0] != null)
+                if (xmlDoc.SelectNodes("gameconfigs/mg1")[0] != null)
                 {
-                    if (((XmlNode)xmlDoc).SelectNodes("gameconfigs/mg1")[0].Attributes.GetNamedItem("exitlinkto") != null)
+                    if (xmlDoc.SelectNodes("gameconfigs/mg1")[0].Attributes.GetNamedItem("exitlinkto") != null)
                     {
                         if (ImageLoader.mee.isPortraitGame)
-                            BribeviaMoreGames.ExitPageURL = ((XmlNode)xmlDoc).SelectNodes("gameconfigs/mg1")[0].Attributes.GetNamedItem("exitlinkto").Value;
-                        else BribeviaMoreGames.ExitPageURL = ((XmlNode)xmlDoc).SelectNodes("gameconfigs/mg2")[0].Attributes.GetNamedItem("exitlinkto").Value;
+                            BribeviaMoreGames.ExitPageURL = xmlDoc.SelectNodes("gameconfigs/mg1")[0].Attributes.GetNamedItem("exitlinkto").Value;
+                        else BribeviaMoreGames.ExitPageURL = xmlDoc.SelectNodes("gameconfigs/mg2")[0].Attributes.GetNamedItem("exitlinkto").Value;
 
                         AndroidJavaClass main = new AndroidJavaClass("com.bribevia.moregames.webViewClass");
                         main.CallStatic("showWebView", new object[] { BribeviaMoreGames.ExitPageURL, ImageLoader.mee.gamePackageName, "justloaddontshow" });
