@@ -255,7 +255,7 @@ public class gameConfigs : MonoBehaviour
     /// means AdMob showed. Anything else falls back to a Unity Ads video and sets nextRotAdIs back
     /// to 1.
     /// </summary>
-    void showAbMobAdFinal5()
+    void showAdMobAd()
     {
         // The early return after an ad attempt means the rating prompt is only considered when no
         // ad was due.
@@ -264,14 +264,14 @@ public class gameConfigs : MonoBehaviour
             if (PlayerPrefs.GetString(NoAdsDone) != "true" || testingBuild)
             {
                 AndroidJavaClass UnityClass1 = new AndroidJavaClass("com.example.passmsg.MainActivity");
-                string isaddis = UnityClass1.CallStatic<string>("SHOWADMOB");
+                string adResult = UnityClass1.CallStatic<string>("SHOWADMOB");
 
-                if (isaddis == null || isaddis == string.Empty)
+                if (adResult == null || adResult == string.Empty)
                 {
                     jarToast("Error you are using Old Jar file, Take latest Jar from Sam TM ");
                 }
 
-                if (isaddis != null && isaddis.Length > 2)
+                if (adResult != null && adResult.Length > 2)
                 {
                     firstTimeImpression = true;
                     nextRotAdIs = 2;
@@ -402,8 +402,8 @@ public class gameConfigs : MonoBehaviour
             // check runs only on menu visits before that point.
             if (firstTimeAdmob)
             {
-                AndroidJavaClass gameDrive = new AndroidJavaClass("com.example.passmsg.MainActivity");
-                string versionName = gameDrive.CallStatic<string>("getVersionName");
+                AndroidJavaClass mainActivity = new AndroidJavaClass("com.example.passmsg.MainActivity");
+                string versionName = mainActivity.CallStatic<string>("getVersionName");
 
                 Debug.Log("Samtm versions " + playStoreVersion + ">" + versionName);
                 // Versions are compared part by part as whole numbers, so "1.10" from the config
@@ -471,7 +471,7 @@ public class gameConfigs : MonoBehaviour
                 if (!needAdRotation)
                 {
                     Debug.Log("Samtm no Rotation Ads");
-                    showAbMobAdFinal5();
+                    showAdMobAd();
                 }
                 else
                 {
@@ -481,7 +481,7 @@ public class gameConfigs : MonoBehaviour
                     // is ready it falls back to AdMob.
                     if (nextRotAdIs == 1)
                     {
-                        showAbMobAdFinal5();
+                        showAdMobAd();
                     }
                     else if (nextRotAdIs == 2 && Time.time > adshowenAt + AdmobTimer)
                     {
@@ -491,7 +491,7 @@ public class gameConfigs : MonoBehaviour
                             if (Advertisement.IsReady())
                                 Advertisement.Show("normal");
                             else
-                                showAbMobAdFinal5();
+                                showAdMobAd();
                             // This stamps the time even when the fallback path has already set it,
                             // so the interval always counts from this point.
                             adshowenAt = Time.time;
@@ -581,25 +581,25 @@ public class gameConfigs : MonoBehaviour
             xmlDoc = new XmlDocument();
             xmlDoc.LoadXml(wwwtext);
 
-            XmlNode rainbow1 = xmlDoc.SelectNodes("gameconfigs/mpad")[0];
-            if (rainbow1.Attributes.GetNamedItem("need").Value == "true" || testingBuild)
+            XmlNode menuAdNode = xmlDoc.SelectNodes("gameconfigs/mpad")[0];
+            if (menuAdNode.Attributes.GetNamedItem("need").Value == "true" || testingBuild)
             {
 
                 if (ImageLoader.mee.isPortraitGame)
-                    menuAdImgPath = rainbow1.Attributes.GetNamedItem("img1").Value;
+                    menuAdImgPath = menuAdNode.Attributes.GetNamedItem("img1").Value;
                 else
-                    menuAdImgPath = rainbow1.Attributes.GetNamedItem("img2").Value;
+                    menuAdImgPath = menuAdNode.Attributes.GetNamedItem("img2").Value;
 
                 needMenuAd = true;
-                menuAdClickLink = rainbow1.Attributes.GetNamedItem("linkto").Value;
+                menuAdClickLink = menuAdNode.Attributes.GetNamedItem("linkto").Value;
                 print("menu link to " + menuAdClickLink);
             }
             print("menu link to a ");
-            XmlNode bulb = xmlDoc.SelectNodes("gameconfigs/g" + gameXML_ID)[0];
+            XmlNode gameNode = xmlDoc.SelectNodes("gameconfigs/g" + gameXML_ID)[0];
             // The "st" attribute is split on '_': part 0 goes to the menu ad image loader, part 1
             // lists pages for the chart action and part 2 lists pages for the AdMob action. Fewer
             // than three parts throws an index exception below.
-            string[] keyys = bulb.Attributes.GetNamedItem("st").Value.Split('_');
+            string[] keyys = gameNode.Attributes.GetNamedItem("st").Value.Split('_');
             print("menu link to b ");
 
             // These defaults are set before adtoaddelay is read and are set again after the parse,
@@ -608,9 +608,9 @@ public class gameConfigs : MonoBehaviour
             adshowenAt = -AdmobTimer;
             try
             {
-                if (bulb.Attributes.GetNamedItem("adtoaddelay") != null)
+                if (gameNode.Attributes.GetNamedItem("adtoaddelay") != null)
                 {
-                    string adtoaddelayvalue = bulb.Attributes.GetNamedItem("adtoaddelay").Value;
+                    string adtoaddelayvalue = gameNode.Attributes.GetNamedItem("adtoaddelay").Value;
                     if (adtoaddelayvalue != null && adtoaddelayvalue.Length > 0)
                     {
                         // A non-numeric value throws here and is caught below, leaving AdmobTimer
@@ -734,12 +734,11 @@ public class gameConfigs : MonoBehaviour
                 // '_'-separated, as in "5_12_20". A non-number throws.
                 if (gameConfigNode.Attributes.GetNamedItem("subcribeon").Value.Length > 1)
                 {
-                    string tem22 = gameConfigNode.Attributes.GetNamedItem("subcribeon").Value;
-                    string[] tem1 = tem22.Split('_');
+                    string[] levels = gameConfigNode.Attributes.GetNamedItem("subcribeon").Value.Split('_');
                     mee.SubscribePopupInThisLevels = new List<int>();
-                    for (int i = 0; i < tem1.Length; i++)
+                    for (int i = 0; i < levels.Length; i++)
                     {
-                        mee.SubscribePopupInThisLevels.Add(int.Parse(tem1[i]));
+                        mee.SubscribePopupInThisLevels.Add(int.Parse(levels[i]));
                     }
                 }
             }
@@ -912,9 +911,9 @@ public class gameConfigs : MonoBehaviour
         // Only the part before the first '&' is passed, so "com.x&ref=y" checks "com.x".
         gamePackageID = gamePackageID.Split('&')[0];
         AndroidJavaClass UnityClass1 = new AndroidJavaClass("com.example.passmsg.MainActivity");
-        string wewe = UnityClass1.CallStatic<string>("isInstalled", new object[] { gamePackageID });
+        string installed = UnityClass1.CallStatic<string>("isInstalled", new object[] { gamePackageID });
         // Only an exact "true" from the native side counts as installed.
-        if (wewe == "true")
+        if (installed == "true")
         {
             return true;
         }
