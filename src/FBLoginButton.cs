@@ -39,15 +39,15 @@ public class FBLoginButton : MonoBehaviour
     /// <summary>
     /// Unknown arguments, including the default, do nothing.
     /// </summary>
-    public void extClick(string aa = "aa")
+    public void extClick(string action = "aa")
     {
-		if(aa == "shareOnly")
+		if(action == "shareOnly")
 		{
 			IsShare = true;
 			// Delayed the same 0.5 seconds as the tap punch animation.
 			Invoke("AfterClick",0.5f);
 		}
-		else if(aa == "FBConnect_Login")
+		else if(action == "FBConnect_Login")
 		{
 			IsShare = false;
 			Invoke("AfterClick",0.5f);
