@@ -21,12 +21,12 @@ public class AdsManager : MonoBehaviour {
 
 
     public static AdsManager myScript;
+    public static string[] DownloadRequest;
+
     /// <summary>
     /// Holds the stage level that the delayed level-complete and level-fail ad calls read when they
     /// run.
     /// </summary>
-    public static string[] DownloadRequest;
-
     private int LevelCount;
 	/// <summary>
 	/// Kept across scene loads; the latest instance to wake overwrites myScript.
