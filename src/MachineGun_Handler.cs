@@ -89,11 +89,11 @@ public class MachineGun_Handler : MonoBehaviour
 
     void BulletShell()
     {
-        GameObject temp =  GameObject.Instantiate(Bulletpfb) as GameObject;
-        temp.transform.parent = this.gameObject.transform;
-        temp.transform.localPosition = mg_shellPosition.transform.localPosition;
-        temp.transform.eulerAngles = mg_shellPosition.transform.eulerAngles + new Vector3(90, 0, 0);
-        temp.GetComponent<Rigidbody>().AddForce(Random.Range(-0.5f , 0.5f) , 1.0f , Random.Range(0.05f, 0.1f), ForceMode.Impulse);
-        Destroy(temp, 2.0f);
+        GameObject Clone =  GameObject.Instantiate(Bulletpfb) as GameObject;
+        Clone.transform.parent = this.gameObject.transform;
+        Clone.transform.localPosition = mg_shellPosition.transform.localPosition;
+        Clone.transform.eulerAngles = mg_shellPosition.transform.eulerAngles + new Vector3(90, 0, 0);
+        Clone.GetComponent<Rigidbody>().AddForce(Random.Range(-0.5f , 0.5f) , 1.0f , Random.Range(0.05f, 0.1f), ForceMode.Impulse);
+        Destroy(Clone, 2.0f);
     }
 }
