@@ -30,6 +30,8 @@ public class ImageLoader : MonoBehaviour
     public void loadImageForMenuAd(string pages, string url)
     {
         adPages = pages;
+        // A new request loads the menu again, even after an earlier menu load.
+        gameConfigs.LoadedNextScene = false;
         StartCoroutine(loadImage(url));
     }
 
@@ -46,7 +48,7 @@ public class ImageLoader : MonoBehaviour
             Debug.Log("Menu ad image error: " + www.error);
         }
         yield return new WaitForSeconds(menuLevelLoadTime);
-        // gameConfigs loads the menu, unless it is loaded already.
+        // gameConfigs loads the menu, unless the forced load has loaded it since the request.
         gameObject.SendMessage("loadmenusomedelay");
     }
 

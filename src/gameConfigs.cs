@@ -16,7 +16,7 @@ public class gameConfigs : MonoBehaviour
     public List<int> SubscribePopupInThisLevels;
 
     public static bool  ForMobile = true;
-    public static bool LoadedNextScene = false;  // true once the menu load has started, by internal game logic or by the loadNextSceneForceFully() timer
+    public static bool LoadedNextScene = false;  // true once the menu load has started, by internal game logic or by the loadNextSceneForceFully() timer; a new menu ad request clears it
 
     public static List<string> MENUfs = new List<string>();
     public static List<string> INGAMEfs = new List<string>();

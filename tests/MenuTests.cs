@@ -22,7 +22,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void FirstRunStoresDefaultsAndLaterVisitKeepsChanges()
+    public void FirstRunStoresDefaultsAndTheMenuAdLoadAfterTheGameReopensTheMenuKeepingChanges()
     {
         Play.ToMenu();
         Assert.Equal(50, Coins);
@@ -33,8 +33,8 @@ public class MenuTests
         PlayerPrefs.SetString(MyGamePrefs.UnlockedGuns, "11");
         PlayerPrefs.SetInt(MyGamePrefs.SelectedGun, 2);
         PlayerPrefs.SetInt(MyGamePrefs.GunBestScore[49], 9);
-        Back();
-        Play.Do("wait 0.1");
+        Play.Do("click MenuManager.BtnAct_LaodGame", "wait 0.1", "click ImageLoader.loadImageForMenuAd 1 http://127.0.0.1:9/", "wait 3.1");
+        Assert.Equal("Menu", Application.loadedLevelName);
         Assert.Equal(70, Coins);
         Assert.Equal("11", PlayerPrefs.GetString(MyGamePrefs.UnlockedGuns));
         Assert.Equal(2, PlayerPrefs.GetInt(MyGamePrefs.SelectedGun));
